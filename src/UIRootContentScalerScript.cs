@@ -1,0 +1,50 @@
+using UnityEngine;
+
+/// <summary>
+/// Scale screen to fit screen.
+/// </summary>
+
+[ExecuteInEditMode]
+public class UIRootContentScalerScript : MonoBehaviour
+{
+	public static UIRootContentScalerScript instance
+	{
+		get;
+		private set;
+	}
+	
+	private void Awake()
+	{
+		if (instance != null)
+		{
+			Destroy(this.gameObject);
+			return;
+		}
+		instance = this;
+	}
+	
+	// Use this for initialization
+	void Start () 
+	{
+		SetNGUIWidth();
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+	}
+	
+	public void SetNGUIWidth()
+	{
+		// Width follows the aspect ratio, scaled by 16/9; with height 720 on a 16:9 screen this
+		// gives floor(720 * 1.78 * 1.78) = 2275.
+		float ratio = (float)Screen.width/(float)Screen.height;
+		int prevWidth = GetComponent<UIRoot>().manualWidth;
+		GetComponent<UIRoot>().manualWidth = Mathf.FloorToInt(GetComponent<UIRoot>().manualHeight*ratio*(16.0f/9.0f));
+		// Rescaling only when the width changed avoids a needless layout pass.
+		if (GetComponent<UIRoot>().manualWidth != prevWidth)
+		{
+			GetComponent<UIRoot>().UpdateScale(true);
+		}
+	}
+}
