@@ -216,6 +216,7 @@ public class GameSceneScript : MonoBehaviour
 				// Camera widens from easy to hard size as difficulty rises; half difficulty with
 				// 21 and 28 gives 24.5.
 				gameCamera.desiredSize = Mathf.Lerp(cameraSizeEasy, cameraSizeHard, Difficulty());
+				UpdateTerrainMaterial();
 			}
 			break;
 			

@@ -1,11 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-/// <summary>
-/// Called once per post with the caller's context and whether it succeeded.
-/// </summary>
-public delegate void PostCallback(object context, bool success);
-
 public class WebBehaviourScript : MonoBehaviour
 {
 	public bool posting

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Download service, added by ConfigCommonScript.
+/// </summary>
+public class DownloadManagerScript : MonoBehaviour
+{
+}
