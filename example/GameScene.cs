@@ -239,7 +239,7 @@ public class GameScene
 		return new Sprite { texture = new Texture() };
 	}
 
-	public void Run(float seconds)
+	public static void Run(float seconds)
 	{
 		for (int frames = Mathf.RoundToInt(seconds / FrameTime); frames > 0; --frames)
 		{

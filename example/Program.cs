@@ -8,7 +8,7 @@ public static class Program
 	public static void Main()
 	{
 		GameScene scene = new GameScene();
-		scene.Run(GameScene.FrameTime);
+		GameScene.Run(GameScene.FrameTime);
 		Console.WriteLine(scene.Status());
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -39,7 +39,7 @@ public static class Program
 				}
 				else
 				{
-					scene.Run(seconds);
+					GameScene.Run(seconds);
 				}
 			}
 			else

@@ -15,7 +15,7 @@ public class AdTests
 	static GameScene Started()
 	{
 		GameScene scene = new GameScene();
-		scene.Run(GameScene.FrameTime);
+		GameScene.Run(GameScene.FrameTime);
 		return scene;
 	}
 
@@ -50,7 +50,7 @@ public class AdTests
 		Assert.True(AudioListener.pause);
 		Assert.True(AdControllerScript.instance.IsDisplayingFullscreenAd());
 		Assert.False(AdControllerScript.instance.VideoAdReady());
-		scene.Run(1.1f);
+		GameScene.Run(1.1f);
 		Assert.False(AudioListener.pause);
 		Assert.Equal(scene.config.rewardForVideoAd.ToString(), scene.tokenDisplay.valueLabel.text);
 		Assert.True(AdControllerScript.instance.VideoAdReady());

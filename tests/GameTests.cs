@@ -17,17 +17,17 @@ public class GameTests
 	public static GameScene Surfing()
 	{
 		GameScene scene = new GameScene();
-		scene.Run(GameScene.FrameTime);
+		GameScene.Run(GameScene.FrameTime);
 		scene.Tap();
 		scene.Tap();
-		scene.Run(1.1f);
+		GameScene.Run(1.1f);
 		return scene;
 	}
 
 	static GameScene Ended()
 	{
 		GameScene scene = Surfing();
-		scene.Run(3);
+		GameScene.Run(3);
 		return scene;
 	}
 
@@ -53,7 +53,7 @@ public class GameTests
 		Assert.Equal(scene.config.rewardForVideoAd, DramemexConfigControllerScript.instance.VideoReward());
 		Assert.Equal("market://details?id=" + scene.config.androidBundleID, scene.config.androidRateLink);
 
-		scene.Run(GameScene.FrameTime);
+		GameScene.Run(GameScene.FrameTime);
 		Assert.Equal(GameSceneScript.EState.IntroOnStart, scene.game.GetState());
 		Assert.True(Heyzap.HZBannerAd.isShowing);
 		Assert.True(AdControllerScript.instance.VideoAdReady());
@@ -64,16 +64,16 @@ public class GameTests
 	public void RunShowsTheTutorialOnceThenCountsDownAndSurfsWhileHeld()
 	{
 		GameScene scene = new GameScene();
-		scene.Run(GameScene.FrameTime);
+		GameScene.Run(GameScene.FrameTime);
 		scene.Tap();
 		Assert.Equal(GameSceneScript.EState.Start, scene.game.GetState());
 		Assert.True(scene.controller.IsTutorialDisplayed());
 		Assert.False(Heyzap.HZBannerAd.isShowing);
-		scene.Run(2);
+		GameScene.Run(2);
 		Assert.Equal(GameSceneScript.EState.Start, scene.game.GetState());
 		scene.Tap();
 		Assert.False(scene.controller.IsTutorialDisplayed());
-		scene.Run(1.1f);
+		GameScene.Run(1.1f);
 		Assert.Equal(GameSceneScript.EState.Normal, scene.game.GetState());
 
 		scene.Hold(10);
@@ -93,7 +93,7 @@ public class GameTests
 			// After a continue the wave is far behind, so the surfer is on flat water.
 			GameScene scene = Ended();
 			scene.ClickVideo();
-			scene.Run(2.2f);
+			GameScene.Run(2.2f);
 			float z = scene.surfer.transform.position.z;
 			if (held == 1)
 			{
@@ -101,7 +101,7 @@ public class GameTests
 			}
 			else
 			{
-				scene.Run(1);
+				GameScene.Run(1);
 			}
 			advance[held] = scene.surfer.transform.position.z - z;
 		}
@@ -142,7 +142,7 @@ public class GameTests
 		Input.SetMouseButton(true);
 		for (int frame = 0; frame < 1800 && scene.tokenDisplay.valueLabel.text == "0"; ++frame)
 		{
-			scene.Run(GameScene.FrameTime);
+			GameScene.Run(GameScene.FrameTime);
 			foreach (GameObject go in scene.birdPool.GetAllActiveObjectsList())
 			{
 				BirdScript bird = go.GetComponent<BirdScript>();
@@ -167,16 +167,16 @@ public class GameTests
 	{
 		GameScene scene = Surfing();
 		BirdScript bird = TakeBird(scene, scene.surfer.transform.position);
-		scene.Run(GameScene.FrameTime);
+		GameScene.Run(GameScene.FrameTime);
 		Assert.Equal(SurferScript.EState.Dead, scene.surfer.GetState());
 		Assert.True(bird.dying);
 		GameObject piece = bird.model.transform.parent.gameObject;
 		Assert.NotNull(piece.GetComponent<CubeDebrisScript>());
 
 		// 1.2 s of game time at the end's slow motion: past the half of the piece's life.
-		scene.Run(12);
+		GameScene.Run(12);
 		Assert.InRange(bird.model.transform.localScale.x, 0.0f, 0.99f);
-		scene.Run(6);
+		GameScene.Run(6);
 		Assert.Same(bird.transform, bird.model.transform.parent);
 		Assert.Equal(1.0f, bird.model.transform.localScale.x);
 		Assert.False(bird.gameObject.activeSelf);
@@ -188,7 +188,7 @@ public class GameTests
 	{
 		GameScene scene = Surfing();
 		BirdScript bird = TakeBird(scene, scene.wave.transform.position - new Vector3(0, 0, 1));
-		scene.Run(GameScene.FrameTime);
+		GameScene.Run(GameScene.FrameTime);
 		Assert.False(bird.gameObject.activeSelf);
 		Assert.Same(bird.transform, bird.model.transform.parent);
 		Assert.Equal(SurferScript.EState.Surfing, scene.surfer.GetState());
@@ -227,18 +227,18 @@ public class GameTests
 		scene.ClickVideo();
 		Assert.False(scene.continuePanel.videoButton.GetComponent<UIButton>().isEnabled);
 		Assert.True(scene.controller.IsPaused());
-		scene.Run(1.1f);
+		GameScene.Run(1.1f);
 		Assert.False(scene.controller.IsPaused());
 		Assert.Equal(GameSceneScript.EState.Start, scene.game.GetState());
 		Assert.Equal(-8.0f, scene.wave.transform.position.z);
 		Assert.Equal(z, scene.surfer.transform.position.z);
 		Assert.Equal(1.0f, Time.timeScale);
-		scene.Run(1.1f);
+		GameScene.Run(1.1f);
 		Assert.Equal(SurferScript.EState.Surfing, scene.surfer.GetState());
 		Assert.Equal(PanelScript.EState.Closed, scene.continuePanel.GetPanelState());
 
 		// One continue a run: the run's second end goes back to the intro.
-		scene.Run(6);
+		GameScene.Run(6);
 		Assert.Equal(GameSceneScript.EState.Intro, scene.game.GetState());
 	}
 
@@ -257,7 +257,7 @@ public class GameTests
 	{
 		GameScene scene = Surfing();
 		DramemexConfigControllerScript.instance.videoAdsEnabled = false;
-		scene.Run(3);
+		GameScene.Run(3);
 		Assert.Equal(GameSceneScript.EState.Intro, scene.game.GetState());
 		Assert.Equal(PanelScript.EState.Closed, scene.continuePanel.GetPanelState());
 	}
@@ -269,11 +269,11 @@ public class GameTests
 		scene.ClickEnd();
 		Assert.Equal(GameSceneScript.EState.Intro, scene.game.GetState());
 		Assert.False(scene.controller.IsPaused());
-		scene.Run(0.5f);
+		GameScene.Run(0.5f);
 		Assert.Equal(PanelScript.EState.Closed, scene.continuePanel.GetPanelState());
 
 		scene.Tap();
-		scene.Run(4.1f);
+		GameScene.Run(4.1f);
 		Assert.Equal(PanelScript.EState.Open, scene.continuePanel.GetPanelState());
 		scene.ClickEnd();
 		Assert.Equal(GameSceneScript.EState.Intro, scene.game.GetState());

@@ -83,7 +83,7 @@ public class ServiceTests
 	public void SoundsPlayOnlyWhileSoundIsOnAndSourcesFollowTheSetting()
 	{
 		GameScene scene = new GameScene();
-		scene.Run(GameScene.FrameTime);
+		GameScene.Run(GameScene.FrameTime);
 		List<AudioClip> played = scene.sfx.GetComponent<AudioSource>().playedOneShots;
 		AnimatorAudioController animationSounds = new GameObject("Animation").AddComponent<AnimatorAudioController>();
 		AudioClip step = new AudioClip();
@@ -97,7 +97,7 @@ public class ServiceTests
 		scene.sfx.PlaySound(ESound.Click);
 		animationSounds.PlaySound(step);
 		Assert.Equal(2, played.Count);
-		scene.Run(GameScene.FrameTime);
+		GameScene.Run(GameScene.FrameTime);
 		Assert.False(scene.surfer.surfSound.enabled);
 	}
 }

@@ -17,14 +17,6 @@ public class UITests
 		return go;
 	}
 
-	static void Run(float seconds)
-	{
-		for (int frames = Mathf.RoundToInt(seconds / GameScene.FrameTime); frames > 0; --frames)
-		{
-			Engine.RunFrame(GameScene.FrameTime);
-		}
-	}
-
 	[Fact]
 	public void AlertFadesOnRunsItsCallbackOnceAndFadesOff()
 	{
@@ -36,7 +28,7 @@ public class UITests
 		alert.tickButton = new GameObject("Tick");
 		alert.crossButton = new GameObject("Cross");
 		go.SetActive(true);
-		Run(GameScene.FrameTime);
+		GameScene.Run(GameScene.FrameTime);
 		Assert.False(go.activeSelf);
 
 		int ticks = 0;
@@ -45,14 +37,14 @@ public class UITests
 		Assert.False(alert.crossButton.activeSelf);
 		alert.OnTick();
 		Assert.Equal(0, ticks);
-		Run(1.1f);
+		GameScene.Run(1.1f);
 		Assert.Equal(AlertPanelScript.EState.On, alert.state);
 		Assert.Equal(1.0f, go.GetComponent<UIPanel>().alpha);
 
 		alert.OnTick();
 		alert.OnTick();
 		Assert.Equal(1, ticks);
-		Run(1.1f);
+		GameScene.Run(1.1f);
 		Assert.Equal(AlertPanelScript.EState.Off, alert.state);
 		Assert.False(go.activeSelf);
 	}
@@ -61,16 +53,16 @@ public class UITests
 	public void ValueDisplayShowsTheSignedChangeWithItsTextThenSlidesItOff()
 	{
 		GameScene scene = new GameScene();
-		scene.Run(GameScene.FrameTime);
+		GameScene.Run(GameScene.FrameTime);
 		ValueAndChangeDisplayScript display = scene.tokenDisplay;
 		display.SetValue(10);
 		display.UpdateValue(7, "SPENT");
 		Assert.Equal("7", display.valueLabel.text);
 		Assert.Equal("-3", display.changeLabel.text);
 		Assert.Equal("SPENT", display.changeInfoLabel.text);
-		scene.Run(0.3f);
+		GameScene.Run(0.3f);
 		Assert.Equal(UIBarSliderScript.EState.Onscreen, display.changeObject.GetState());
-		scene.Run(display.changeDisplayTime + 0.3f);
+		GameScene.Run(display.changeDisplayTime + 0.3f);
 		Assert.Equal(UIBarSliderScript.EState.Offscreen, display.changeObject.GetState());
 
 		display.UpdateValue(7, "SAME");
@@ -82,17 +74,17 @@ public class UITests
 	public void BarSlidesBetweenPosesAndItsOffscreenPoseFollowsTheParentsSize()
 	{
 		GameScene scene = new GameScene();
-		scene.Run(GameScene.FrameTime);
+		GameScene.Run(GameScene.FrameTime);
 		UIBarSliderScript bar = scene.continuePanel.continueBar;
 		Assert.Equal(-scene.screen.height, bar.transform.localPosition.y);
 		scene.screen.height = 500;
-		scene.Run(GameScene.FrameTime);
+		GameScene.Run(GameScene.FrameTime);
 		Assert.Equal(-500, bar.transform.localPosition.y);
 
 		bar.SetState(UIBarSliderScript.EState.MovingOnscreen);
-		scene.Run(0.1f);
+		GameScene.Run(0.1f);
 		Assert.InRange(bar.transform.localPosition.y, -499.0f, -1.0f);
-		scene.Run(0.2f);
+		GameScene.Run(0.2f);
 		Assert.Equal(UIBarSliderScript.EState.Onscreen, bar.GetState());
 		Assert.Equal(0, bar.transform.localPosition.y);
 		bar.SetState(UIBarSliderScript.EState.MovingOnscreen);
@@ -107,7 +99,7 @@ public class UITests
 		fading.SetActive(true);
 		Assert.Equal(0.0f, widget.alpha);
 		fade.SetState(UIBarSliderScript.EState.MovingOnscreen);
-		scene.Run(0.3f);
+		GameScene.Run(0.3f);
 		Assert.Equal(1.0f, widget.alpha);
 		Assert.Equal(UIBarSliderScript.EState.Onscreen, fade.GetState());
 	}
@@ -116,7 +108,7 @@ public class UITests
 	public void UIRootWidthFollowsTheScreensAspect()
 	{
 		GameScene scene = new GameScene();
-		scene.Run(GameScene.FrameTime);
+		GameScene.Run(GameScene.FrameTime);
 		UIRoot root = scene.screen.GetComponentInParent<UIRoot>();
 		Assert.Equal(2275, root.manualWidth);
 		Assert.Equal(root.manualWidth, scene.screen.width);
@@ -142,15 +134,15 @@ public class UITests
 		animator.durations = new float[] { 0.5f, 0.5f };
 		animator.colours = new Color[] { new Color(1, 0, 0), new Color(0, 0, 1) };
 		go.SetActive(true);
-		Run(GameScene.FrameTime);
+		GameScene.Run(GameScene.FrameTime);
 
 		animator.Play();
-		Run(0.25f);
+		GameScene.Run(0.25f);
 		Assert.Equal(0.5f, text.color.r, 1);
-		Run(0.5f);
+		GameScene.Run(0.5f);
 		Assert.Equal(0.5f, text.color.r, 1);
 		Assert.Equal(0.5f, text.color.b, 1);
-		Run(0.35f);
+		GameScene.Run(0.35f);
 		Assert.Equal(0.0f, text.color.b);
 	}
 
@@ -168,11 +160,11 @@ public class UITests
 			children.Add(child.transform);
 		}
 		go.SetActive(true);
-		Run(GameScene.FrameTime);
+		GameScene.Run(GameScene.FrameTime);
 		Assert.Equal(150, children[0].localPosition.x);
 
 		children[2].gameObject.SetActive(false);
-		Run(GameScene.FrameTime);
+		GameScene.Run(GameScene.FrameTime);
 		Assert.Equal(-10, children[1].localPosition.x);
 		Assert.Equal(110, children[0].localPosition.x);
 	}
