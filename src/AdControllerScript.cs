@@ -69,7 +69,7 @@ public class AdControllerScript : MonoBehaviour
 			    (string advertisingIdIn, bool trackingEnabledIn, string error) =>
 			    {
 			        advertisingId = advertisingIdIn;
-			        trackingEnabled = trackingEnabledIn == false ? true : false;
+			        trackingEnabled = trackingEnabledIn;
 			    }
 			);	
 		}	

@@ -158,12 +158,13 @@ public class AlertPanelScript : MonoBehaviour
     		return;
     	}
 
+    	// Faded off before the callback, so that an alert the callback opens stays on.
+    	SetState(EState.FadeOff);
+
     	if (tickCallback != null)
     	{
     		tickCallback();
     	}
-
-   		SetState(EState.FadeOff);
     }
 
     public void OnCross()
@@ -173,11 +174,12 @@ public class AlertPanelScript : MonoBehaviour
     		return;
     	}
 
+    	// Faded off before the callback, so that an alert the callback opens stays on.
+    	SetState(EState.FadeOff);
+
     	if (crossCallback != null)
     	{
     		crossCallback();
     	}
-
-    	SetState(EState.FadeOff);
     }
 }

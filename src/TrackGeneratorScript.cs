@@ -166,7 +166,7 @@ public class TrackGeneratorScript : MonoBehaviour
 
 				// Set inside the loop, so if the pool runs out, later indices are retried next
 				// frame.
-				this.maxSectionCreated = maxSection;
+				this.maxSectionCreated = i + 1;
 				trackList.Add( sect );
 			}
 		}

@@ -52,7 +52,10 @@ public class UIBarSliderScript : MonoBehaviour
 			// Anchors are refreshed first so the size read in Update matches the current layout
 			// before the first state is applied.
 			UIWidget parentWidget = transform.parent.GetComponentInParent<UIWidget>();
-			parentWidget.UpdateAnchors();
+			if (parentWidget != null)
+			{
+				parentWidget.UpdateAnchors();
+			}
 		}
 		
 		Update();

@@ -36,11 +36,10 @@ public class UIRootContentScalerScript : MonoBehaviour
 	
 	public void SetNGUIWidth()
 	{
-		// Width follows the aspect ratio, scaled by 16/9; with height 720 on a 16:9 screen this
-		// gives floor(720 * 1.78 * 1.78) = 2275.
+		// Width follows the aspect ratio; with height 720 on a 16:9 screen this gives 1280.
 		float ratio = (float)Screen.width/(float)Screen.height;
 		int prevWidth = GetComponent<UIRoot>().manualWidth;
-		GetComponent<UIRoot>().manualWidth = Mathf.FloorToInt(GetComponent<UIRoot>().manualHeight*ratio*(16.0f/9.0f));
+		GetComponent<UIRoot>().manualWidth = Mathf.FloorToInt(GetComponent<UIRoot>().manualHeight*ratio);
 		// Rescaling only when the width changed avoids a needless layout pass.
 		if (GetComponent<UIRoot>().manualWidth != prevWidth)
 		{

@@ -131,6 +131,18 @@ public class GameTests
 		Vector3 row = vertices[150] + scene.waveMesh.transform.position;
 		Assert.Equal(track.GetHeightAtPosition(row), vertices[151].y, 4);
 		Assert.NotEqual(HSBColor.FromColor(topBefore).h, HSBColor.FromColor(scene.game.terrainMaterial.GetColor("_GradTop")).h, 3);
+
+		// A pool that runs dry partway: the sections it could not give are made once it has them.
+		track.Reset();
+		List<GameObject> taken = new List<GameObject>();
+		for (int i = 0; i < 6; ++i)
+		{
+			taken.Add(track.objectPool.GetFreeObject(false));
+		}
+		GameScene.Run(GameScene.FrameTime);
+		taken.ForEach(track.objectPool.ReleaseObject);
+		GameScene.Run(GameScene.FrameTime);
+		Assert.Equal(track.sectionsBehind + track.sectionsAhead + 1, track.objectPool.GetAllActiveObjectsList().Count);
 	}
 
 	[Fact]

@@ -110,13 +110,13 @@ public class UITests
 		GameScene scene = new GameScene();
 		GameScene.Run(GameScene.FrameTime);
 		UIRoot root = scene.screen.GetComponentInParent<UIRoot>();
-		Assert.Equal(2275, root.manualWidth);
+		Assert.Equal(1280, root.manualWidth);
 		Assert.Equal(root.manualWidth, scene.screen.width);
 		try
 		{
 			Screen.width = 960;
 			UIRootContentScalerScript.instance.SetNGUIWidth();
-			Assert.Equal(1706, root.manualWidth);
+			Assert.Equal(960, root.manualWidth);
 		}
 		finally
 		{
