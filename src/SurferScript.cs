@@ -311,14 +311,14 @@ public class SurferScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Pitch in degrees from the height difference across one boardLength (57.29578 is 180/pi). For
-	/// example, heights 2 and 5 with length 3 give atan2(-3, 3), which is -45 degrees.
+	/// Pitch in degrees from the height difference across one boardLength. For example, heights 2
+	/// and 5 with length 3 give atan2(-3, 3), which is -45 degrees.
 	/// </summary>
 	float GetMaxAngle()
 	{
 		float height1 = GameSceneScript.instance.trackGenerator.GetHeightAtPosition( this.transform.position );
 		float height2 = GameSceneScript.instance.trackGenerator.GetHeightAtPosition( this.transform.position + new Vector3( 0, 0, boardLength ) );
-		return 57.29578f * Mathf.Atan2( height1 - height2, boardLength );
+		return Mathf.Rad2Deg * Mathf.Atan2( height1 - height2, boardLength );
 	}
 
 	/// <summary>
