@@ -119,10 +119,8 @@ public class SurferScript : MonoBehaviour
 			transform.position = new Vector3( transform.position.x, GameSceneScript.instance.trackGenerator.GetHeightAtPosition( transform.position ) 
 			                                 + boardYOffset, 
 			                                 0);
-			float baseAngle = this.GetMaxAngle();
-
 			Vector3 angle = this.transform.rotation.eulerAngles;
-			angle.x = baseAngle;
+			angle.x = this.GetMaxAngle();
 			// Roll sways by plus or minus 7 degrees, one full cycle every 2 seconds (timer * 180
 			// degrees per second).
 			angle.z = Mathf.Sin( Mathf.Repeat( timer * 180, 360 ) * Mathf.Deg2Rad ) * 7;
@@ -218,13 +216,9 @@ public class SurferScript : MonoBehaviour
 			EnableFoam( waveAmount > 0 );
 
 			// Pitch follows the water slope, with angleMod added to tilt the nose further down.
-			float angValue = GetMaxAngle() + angleMod;			
-
-			euler.x = angValue;
+			euler.x = GetMaxAngle() + angleMod;
 
 			euler.z = Mathf.Sin( Mathf.Repeat( timer * 180, 360 ) * Mathf.Deg2Rad ) * 7;
-
-			transform.rotation = Quaternion.Euler( euler );
 
 			transform.rotation = Quaternion.Euler( euler );
 
@@ -244,10 +238,8 @@ public class SurferScript : MonoBehaviour
 			                                transform.position.z );
 			
 
-			float baseAngle2 = this.GetMaxAngle();
-
 			Vector3 angle2 = this.transform.rotation.eulerAngles;
-			angle2.x = baseAngle2;
+			angle2.x = this.GetMaxAngle();
 			transform.rotation = Quaternion.Euler( angle2 );
 
 			speed = 0;

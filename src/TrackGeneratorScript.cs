@@ -120,9 +120,8 @@ public class TrackGeneratorScript : MonoBehaviour
 					// difficulty goes from 0 to 1.
 					int birdEvery = Mathf.RoundToInt( Mathf.Lerp( birdEveryXEasy, birdEveryXHard, GameSceneScript.instance.Difficulty() ) );
 					
-					int factor = birdEvery;
-					// For example, with factor 300, sections 299, 599 and so on get a bird.
-					bool spawnBird = (i % factor) == (factor - 1);
+					// For example, with birdEvery 300, sections 299, 599 and so on get a bird.
+					bool spawnBird = (i % birdEvery) == (birdEvery - 1);
 					
 					if ( ( spawnBird ) && ( i > noBirdsForFirstX ) )
 					{
@@ -231,12 +230,11 @@ public class TrackGeneratorScript : MonoBehaviour
 		float diffZ = this.wave.transform.position.z - position.z;
 		float waveBaseHeight = this.wave.transform.position.y;
 
-		float widthHalf = this.wave.waveWidth;
 		float weight = 0;
-		if ( widthHalf != 0 )
+		if ( this.wave.waveWidth != 0 )
 		{
 			// Clamping keeps the weight flat at 0 outside the wave's range.
-			float x = Mathf.Clamp( diffZ / ( widthHalf * 0.5f ), -1, 1 ) ;
+			float x = Mathf.Clamp( diffZ / ( this.wave.waveWidth * 0.5f ), -1, 1 ) ;
 
 			weight = ( Mathf.Sin( x * Mathf.PI + Mathf.PI * 0.5f ) + 1 ) * 0.5f;
 		}

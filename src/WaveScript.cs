@@ -50,27 +50,25 @@ public class WaveScript : MonoBehaviour
 
 	public float SpeedAtPosition( Vector3 position )
 	{
-		float widthHalf = waveWidth;
 		float diffZ = position.z - transform.position.z;
 		
 		if ( waveWidth == 0 )
 			return 0;
 
 		// Speed scale is 2 behind the wave, 1 at its centre and 0 at its front edge.
-		float x = Mathf.Clamp( diffZ / ( widthHalf * 0.5f ), -1, 1 );
+		float x = Mathf.Clamp( diffZ / ( waveWidth * 0.5f ), -1, 1 );
 
 		return this.speed * ( 1 - x );
 	}
 
 	public float AffectedByWave( Vector3 position )
 	{
-		float widthHalf = waveWidth;
 		float diffZ = position.z - transform.position.z;
 		
 		if ( waveWidth == 0 )
 			return 0;
 		
-		float x = diffZ / ( widthHalf * 0.5f );	
+		float x = diffZ / ( waveWidth * 0.5f );	
 		
 		// 1 at the wave centre, falling linearly to 0 at distance waveWidth/2.
 		return Mathf.Clamp( 1 - Mathf.Abs( x ), 0, 1 );

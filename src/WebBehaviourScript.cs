@@ -44,8 +44,7 @@ public class WebBehaviourScript : MonoBehaviour
 		
 		// In the editor no request is sent; the callback fires at once, with success based only on
 		// network reachability.
-		bool useWWW = !Application.isEditor;
-		if (useWWW)
+		if (!Application.isEditor)
 		{
 			StartCoroutine(PostRoutine(url, form));
 		}
