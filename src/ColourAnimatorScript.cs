@@ -21,12 +21,12 @@ public class ColourAnimatorScript : MonoBehaviour
 	float time = 0f;
 	int stage = 0;
 	Color stageStartColour;
-   	Text textColour;
+   	Text text;
 
 	void Awake ()
 	{
 		// Without a Text component, reads return white and writes do nothing.
-		textColour = GetComponent<Text>();
+		text = GetComponent<Text>();
 		initialColour = GetColour();
 	}
 
@@ -110,17 +110,17 @@ public class ColourAnimatorScript : MonoBehaviour
 
     void SetColour(Color newColor)
     {
-    	if (textColour)
+    	if (text)
     	{
-    		textColour.color = newColor;
+    		text.color = newColor;
     	}
     }
 
     Color GetColour()
     {
-    	if (textColour)
+    	if (text)
     	{
-    		return textColour.color;
+    		return text.color;
     	}
     	return Color.white;
     }

@@ -104,9 +104,9 @@ public class CubeDebrisScript : MonoBehaviour
 	/// Moves newChild under this piece at its origin, keeping its scale, and stores its old local
 	/// pose so ReturnChild can restore it.
 	/// </summary>
-	public void SetChild(GameObject newChild, GameObject previousParent, DebrisFinishedCallback finsihedCallbackIn)
+	public void SetChild(GameObject newChild, GameObject previousParent, DebrisFinishedCallback finishedCallbackIn)
 	{
-		finishCallback = finsihedCallbackIn;
+		finishCallback = finishedCallbackIn;
 		returnChildTo = previousParent;
 		
 		returnChildLocalPosition = newChild.transform.localPosition;

@@ -35,18 +35,18 @@ public class WaveMeshScript : MonoBehaviour
 	{
 		Vector3[] vertices = mesh.vertices;
 	
-		float forward = 0;
+		float height = 0;
 		float z = -(numSegments * zWidth) * 0.5f;
 		
 		for ( int i = 0; i < numSegments + 1; ++ i )
 		{
 			// Samples at the vertex's local position plus the object's position. This only works
 			// out because the mesh is not rotated or scaled.
-			forward = GameSceneScript.instance.trackGenerator.GetHeightAtPosition( vertices[ i * 3 ] + this.transform.position );
+			height = GameSceneScript.instance.trackGenerator.GetHeightAtPosition( vertices[ i * 3 ] + this.transform.position );
 			
-			vertices[ i * 3 ].Set( xWidth * 0.5f, forward - this.depth, z );
-			vertices[ i * 3 + 1 ].Set( xWidth * 0.5f, forward, z );
-			vertices[ i * 3 + 2 ].Set( -xWidth * 0.5f, forward, z );
+			vertices[ i * 3 ].Set( xWidth * 0.5f, height - this.depth, z );
+			vertices[ i * 3 + 1 ].Set( xWidth * 0.5f, height, z );
+			vertices[ i * 3 + 2 ].Set( -xWidth * 0.5f, height, z );
 			
 			z += zWidth;
 		}
@@ -63,14 +63,14 @@ public class WaveMeshScript : MonoBehaviour
 		// numSegments+1 rows of three vertices, for example 303 vertices with 100 segments.
 		Vector3[] vertices = new Vector3[ ( numSegments + 1 ) * 3 ];
 
-		float forward = 0;
+		float height = 0;
 		float z = -(numSegments * zWidth) * 0.5f;
 
 		for ( int i = 0; i < numSegments + 1; ++ i )
 		{
-			vertices[ i * 3 ].Set( xWidth * 0.5f, forward - this.depth, z );
-			vertices[ i * 3 + 1 ].Set( xWidth * 0.5f, forward, z );
-			vertices[ i * 3 + 2 ].Set( -xWidth * 0.5f, forward, z );
+			vertices[ i * 3 ].Set( xWidth * 0.5f, height - this.depth, z );
+			vertices[ i * 3 + 1 ].Set( xWidth * 0.5f, height, z );
+			vertices[ i * 3 + 2 ].Set( -xWidth * 0.5f, height, z );
 
 			z += zWidth;
 		}
