@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Scale screen to fit screen.
+/// Scales the UI root's width to fit the screen.
 /// </summary>
 
 [ExecuteInEditMode]
@@ -37,7 +37,7 @@ public class UIRootContentScalerScript : MonoBehaviour
 	public void SetNGUIWidth()
 	{
 		// Width follows the aspect ratio; with height 720 on a 16:9 screen this gives 1280.
-		float ratio = (float)Screen.width/(float)Screen.height;
+		float ratio = (float)Screen.width/Screen.height;
 		int prevWidth = GetComponent<UIRoot>().manualWidth;
 		GetComponent<UIRoot>().manualWidth = Mathf.FloorToInt(GetComponent<UIRoot>().manualHeight*ratio);
 		// Rescaling only when the width changed avoids a needless layout pass.
