@@ -87,7 +87,7 @@ public class TrackGeneratorScript : MonoBehaviour
 		}
 
 
-		// Destroy old sections, every score is using
+		// Release old sections that no surfer is using
 		for ( int i = this.trackList.Count-1; i >= 0; -- i )
 		{
 			GameObject sect = this.trackList[ i ];

@@ -5,7 +5,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The game's jobs, played in the example's scene. Each test starts with nothing bought.
+/// The game, played in the example's scene. Each test starts with nothing bought.
 /// </summary>
 public class GameTests
 {

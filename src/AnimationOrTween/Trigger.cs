@@ -3,7 +3,7 @@ using UnityEngine;
 namespace AnimationOrTween
 {
 	/// <summary>
-	/// Event actions that TweenerNGUI can detect and take care of.
+	/// Event actions that UITweener can detect and take care of.
 	/// </summary>
 
 	public enum Trigger
